@@ -11,6 +11,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System;
 using eFactura_App.WebServiceProduccion;
+using TransactionTag = eFactura_App.WebServicePruebas.TransactionTag;
 
 namespace eFactura_App {
     /// <summary>
