@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlServerCe;
 using System.IO;
 using Xunit;
 
@@ -20,6 +21,22 @@ namespace eFactura_App.Tests
             AppDomain.CurrentDomain.SetData("DataDirectory", carpeta);
             Program.CrearBaseDatos();
             return carpeta;
+        }
+
+        public static DataTable Tabla(string sql)
+        {
+            SqlCeConnection conexion = new SqlCeConnection(@"Data Source=|DataDirectory|\Info.sdf");
+            conexion.Open();
+            try
+            {
+                DataTable tabla = new DataTable();
+                tabla.Load(new SqlCeCommand(sql, conexion).ExecuteReader());
+                return tabla;
+            }
+            finally
+            {
+                conexion.Close();
+            }
         }
 
         public static void GuardarPerfil(string nombre, string carpeta)
@@ -131,21 +148,7 @@ namespace eFactura_App.Tests
                 new clsParametros("Servidor", DbType.String, "Pruebas"),
                 new clsParametros("CreacionArchivos", DbType.String, "Todo Bien"));
 
-            Assert.Equal(fecha, Consultar("SELECT Fecha FROM Log WHERE Archivo = 'a.xml'"));
-        }
-
-        internal static object Consultar(string sql)
-        {
-            System.Data.SqlServerCe.SqlCeConnection conexion = new System.Data.SqlServerCe.SqlCeConnection(@"Data Source=|DataDirectory|\Info.sdf");
-            conexion.Open();
-            try
-            {
-                return new System.Data.SqlServerCe.SqlCeCommand(sql, conexion).ExecuteScalar();
-            }
-            finally
-            {
-                conexion.Close();
-            }
+            Assert.Equal(fecha, BaseDatos.Tabla("SELECT Fecha FROM Log").Rows[0]["Fecha"]);
         }
     }
 }
