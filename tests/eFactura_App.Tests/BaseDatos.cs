@@ -39,104 +39,76 @@ namespace eFactura_App.Tests
             }
         }
 
-        public static void GuardarPerfil(string nombre, string carpeta)
+        /// <summary>
+        /// The program's perfil command: NIT 1234567, user ADMIN, requestor REQ, no destination.
+        /// </summary>
+        public static int Perfil(string nombre, string servidor, string modelo, string carpeta, string xml = "", string pdf = "", string html = "", string destino = "")
         {
-            new clsConexion().InsertarUser("Users",
-                "@ProfileName, @NIT, @UserName, @Requestor, @Servidor, @Procesos, @Type, @FolderPath, @DestPath, @Files, @xmlPath, @pdfPath, @htmlPath, @Auto, @Hora, @Minuto, @Segundo, @Predeterminado",
-                new clsParametros("ProfileName", DbType.String, nombre),
-                new clsParametros("NIT", DbType.String, "1234567"),
-                new clsParametros("UserName", DbType.String, "ADMIN"),
-                new clsParametros("Requestor", DbType.String, "REQ"),
-                new clsParametros("Servidor", DbType.String, "Pruebas"),
-                new clsParametros("Procesos", DbType.Int32, 1),
-                new clsParametros("Type", DbType.String, "Custom"),
-                new clsParametros("FolderPath", DbType.String, carpeta),
-                new clsParametros("DestPath", DbType.String, ""),
-                new clsParametros("Files", DbType.String, "No"),
-                new clsParametros("xmlPath", DbType.String, ""),
-                new clsParametros("pdfPath", DbType.String, ""),
-                new clsParametros("htmlPath", DbType.String, ""),
-                new clsParametros("Auto", DbType.String, "No"),
-                new clsParametros("Hora", DbType.Int32, 0),
-                new clsParametros("Minuto", DbType.Int32, 0),
-                new clsParametros("Segundo", DbType.Int32, 0),
-                new clsParametros("Predeterminado", DbType.String, "No"));
+            return Program.Main(new[] { "perfil", nombre, "1234567", "ADMIN", "REQ", servidor, modelo, carpeta, destino, xml, pdf, html });
         }
     }
 
     public class ConexionTests
     {
+        readonly clsConexion conexion;
+
         public ConexionTests()
         {
             BaseDatos.Nueva();
+            conexion = new clsConexion();
         }
 
         [Fact]
-        public void GuardaYLeePerfiles()
+        public void GuardaPerfilesSinRepetirNombreNiConfiguracion()
         {
-            BaseDatos.GuardarPerfil("Uno", "/facturas/uno");
-            BaseDatos.GuardarPerfil("Dos", "/facturas/dos");
-            clsConexion conexion = new clsConexion();
+            Assert.Equal(0, BaseDatos.Perfil("Uno", "Pruebas", "Custom", "/facturas/uno"));
+            Assert.Equal("Uno", conexion.getPrincipal());
+            Assert.Equal(0, BaseDatos.Perfil("Dos", "Pruebas", "Custom", "/facturas/dos"));
+            Assert.Equal(1, conexion.existsPrincipal());
 
+            Assert.Equal(1, BaseDatos.Perfil("Uno", "Pruebas", "Custom", "/facturas/tres"));
+            Assert.Equal(1, BaseDatos.Perfil("Tres", "Pruebas", "Custom", "/facturas/uno"));
             Assert.Equal(2, conexion.countUsers());
+        }
+
+        [Fact]
+        public void LeeLosPerfiles()
+        {
+            BaseDatos.Perfil("Uno", "Pruebas", "Custom", "/facturas/uno");
+            BaseDatos.Perfil("Dos", "Produccion", "Custom", "/facturas/dos", pdf: "/copias");
+
             DataTable nombres = conexion.getAllProfiles().Tables[0];
             Assert.Equal(new object[] { "Uno", "Dos" }, new[] { nombres.Rows[0][0], nombres.Rows[1][0] });
             Assert.Equal(1, conexion.profileExists("Dos"));
             Assert.Equal(0, conexion.profileExists("Tres"));
 
             DataRow perfil = conexion.getProfile("Dos").Tables[0].Rows[0];
-            Assert.Equal("/facturas/dos", perfil["Ruta Archivos"]);
-            Assert.Equal("Custom", perfil["Modelo Facturacion"]);
-            Assert.Equal(1, perfil["Procesos Simultaneos"]);
-            Assert.Equal("ADMIN", perfil["Usuario"]);
+            Assert.Equal(new object[] { "ADMIN", "Produccion", 1, "Custom", "/facturas/dos", "Si", "/copias", 0, "No" },
+                new[] { perfil["Usuario"], perfil["Servidor"], perfil["Procesos Simultaneos"], perfil["Modelo Facturacion"], perfil["Ruta Archivos"],
+                    perfil["Guarda Archivos"], perfil["Ruta Archivos PDF"], perfil["Hora"], perfil["Predeterminado"] });
         }
 
         [Fact]
-        public void ElPredeterminadoPasaDeUnPerfilAOtro()
+        public void EligeElPredeterminadoYBorraPerfiles()
         {
-            BaseDatos.GuardarPerfil("Uno", "/facturas/uno");
-            BaseDatos.GuardarPerfil("Dos", "/facturas/dos");
-            clsConexion conexion = new clsConexion();
-            Assert.Equal(0, conexion.existsPrincipal());
-            Assert.Null(conexion.getPrincipal());
+            BaseDatos.Perfil("Uno", "Pruebas", "Custom", "/facturas/uno");
+            BaseDatos.Perfil("Dos", "Pruebas", "Custom", "/facturas/dos");
 
-            conexion.setPrincipal("Uno");
-            Assert.Equal("Uno", conexion.getPrincipal());
-            conexion.setPrincipal("Dos");
-            Assert.Equal(1, conexion.existsPrincipal());
+            Assert.Equal(0, Program.Main(new[] { "principal", "Dos" }));
             Assert.Equal("Dos", conexion.getPrincipal());
+            Assert.Equal(1, conexion.existsPrincipal());
+            Assert.Equal(0, Program.Main(new[] { "borrar", "Dos" }));
+            Assert.Equal(0, conexion.profileExists("Dos"));
+            Assert.Null(conexion.getPrincipal());
+            Assert.Equal(1, Program.Main(new[] { "borrar", "Dos" }));
+            Assert.Equal(1, Program.Main(new[] { "principal", "Tres" }));
         }
 
         [Fact]
-        public void CheckProfileBuscaLaMismaConfiguracion()
-        {
-            BaseDatos.GuardarPerfil("Uno", "/facturas/uno");
-            clsConexion conexion = new clsConexion();
-
-            Assert.Equal(1, conexion.checkProfile("1234567", "ADMIN", "REQ", "Pruebas", 1, "Custom", "/facturas/uno", "", "No", 0, 0, 0));
-            Assert.Equal(0, conexion.checkProfile("1234567", "ADMIN", "REQ", "Pruebas", 1, "Custom", "/facturas/otra", "", "No", 0, 0, 0));
-            Assert.Equal(0, conexion.checkProfile("1234567", "ADMIN", "REQ", "Pruebas", 2, "Custom", "/facturas/uno", "", "No", 0, 0, 0));
-        }
-
-        [Fact]
-        public void BorraUnPerfilYVaciaUnaTabla()
-        {
-            BaseDatos.GuardarPerfil("Uno", "/facturas/uno");
-            BaseDatos.GuardarPerfil("Dos", "/facturas/dos");
-            clsConexion conexion = new clsConexion();
-
-            conexion.deleteUser("Uno");
-            Assert.Equal(0, conexion.profileExists("Uno"));
-            Assert.Equal(1, conexion.countUsers());
-            conexion.deleteEverything("Users");
-            Assert.Equal(0, conexion.countUsers());
-        }
-
-        [Fact]
-        public void InsertarLogGuardaLaFecha()
+        public void InsertarLogGuardaLaFechaYLimpiarVaciaLaBitacora()
         {
             DateTime fecha = new DateTime(2026, 12, 14, 10, 30, 15);
-            new clsConexion().InsertarLog("Log", "@Fecha, @Archivo, @TipoActivo, @Serie, @Folio, @Descripcion, @SeEnvio, @Guid, @Servidor, @CreacionArchivos",
+            conexion.InsertarLog("Log", "@Fecha, @Archivo, @TipoActivo, @Serie, @Folio, @Descripcion, @SeEnvio, @Guid, @Servidor, @CreacionArchivos",
                 new clsParametros("Fecha", DbType.DateTime, fecha),
                 new clsParametros("Archivo", DbType.String, "a.xml"),
                 new clsParametros("TipoActivo", DbType.String, "FACE"),
@@ -147,8 +119,10 @@ namespace eFactura_App.Tests
                 new clsParametros("Guid", DbType.String, "g"),
                 new clsParametros("Servidor", DbType.String, "Pruebas"),
                 new clsParametros("CreacionArchivos", DbType.String, "Todo Bien"));
-
             Assert.Equal(fecha, BaseDatos.Tabla("SELECT Fecha FROM Log").Rows[0]["Fecha"]);
+
+            Assert.Equal(0, Program.Main(new[] { "limpiar" }));
+            Assert.Equal(0, BaseDatos.Tabla("SELECT * FROM Log").Rows.Count);
         }
     }
 }
