@@ -79,9 +79,18 @@ namespace eFactura_App.Tests
         }
 
         [Fact]
-        public void ProduccionCustomEnviaSinCopias()
+        public void ProduccionCustomEnviaSinCopiasPorSuPropiaUrl()
         {
-            int resultado = new ProduccionCustom().enviarArchivo(Factura("PR", "1"), "REQ", "1234567", "ADMIN", "pr.xml", "", "", "", "");
+            int resultado;
+            Properties.Settings.Default["eFactura_App_WebServicePruebas_FactWSFront"] = "http://localhost:8091/pruebas/FactWSFront.asmx";
+            try
+            {
+                resultado = new ProduccionCustom().enviarArchivo(Factura("PR", "1"), "REQ", "1234567", "ADMIN", "pr.xml", "", "", "", "");
+            }
+            finally
+            {
+                Properties.Settings.Default.Reload();
+            }
 
             Assert.Equal(1, resultado);
             DataRow log = UltimoLog();
