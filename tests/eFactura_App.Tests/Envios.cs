@@ -54,6 +54,23 @@ namespace eFactura_App.Tests
             return Directory.CreateDirectory(Path.Combine(carpeta, nombre)).FullName;
         }
 
+        /// <summary>
+        /// Runs a send with the test service's URL setting pointing at a port where nothing listens;
+        /// the sender must be created inside, since its proxy reads the setting when made.
+        /// </summary>
+        static int SinServicioDePruebas(Func<int> envio)
+        {
+            Properties.Settings.Default["eFactura_App_WebServicePruebas_FactWSFront"] = "http://localhost:8091/pruebas/FactWSFront.asmx";
+            try
+            {
+                return envio();
+            }
+            finally
+            {
+                Properties.Settings.Default.Reload();
+            }
+        }
+
         static DataRow UltimoLog()
         {
             DataTable log = BaseDatos.Tabla("SELECT * FROM Log");
@@ -81,16 +98,7 @@ namespace eFactura_App.Tests
         [Fact]
         public void ProduccionCustomEnviaSinCopiasPorSuPropiaUrl()
         {
-            int resultado;
-            Properties.Settings.Default["eFactura_App_WebServicePruebas_FactWSFront"] = "http://localhost:8091/pruebas/FactWSFront.asmx";
-            try
-            {
-                resultado = new ProduccionCustom().enviarArchivo(Factura("PR", "1"), "REQ", "1234567", "ADMIN", "pr.xml", "", "", "", "");
-            }
-            finally
-            {
-                Properties.Settings.Default.Reload();
-            }
+            int resultado = SinServicioDePruebas(() => new ProduccionCustom().enviarArchivo(Factura("PR", "1"), "REQ", "1234567", "ADMIN", "pr.xml", "", "", "", ""));
 
             Assert.Equal(1, resultado);
             DataRow log = UltimoLog();
@@ -128,15 +136,7 @@ namespace eFactura_App.Tests
         [Fact]
         public void SinServicioIntentaCincoVecesYRegistraUnaFila()
         {
-            Properties.Settings.Default["eFactura_App_WebServicePruebas_FactWSFront"] = "http://localhost:8091/pruebas/FactWSFront.asmx";
-            try
-            {
-                Assert.Equal(0, new PruebasCustom().enviarArchivo(Factura("SS", "1"), "REQ", "1234567", "ADMIN", "ss.xml", "", "", "", ""));
-            }
-            finally
-            {
-                Properties.Settings.Default.Reload();
-            }
+            Assert.Equal(0, SinServicioDePruebas(() => new PruebasCustom().enviarArchivo(Factura("SS", "1"), "REQ", "1234567", "ADMIN", "ss.xml", "", "", "", "")));
             DataTable log = BaseDatos.Tabla("SELECT * FROM Log");
             Assert.Equal(1, log.Rows.Count);
             Assert.Equal("N/A", log.Rows[0]["Serie"]);
