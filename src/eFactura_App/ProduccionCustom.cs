@@ -57,8 +57,8 @@ namespace eFactura_App {
         }
 
         /// <summary>
-        /// Returns 0 when every attempt threw, 1 on success, 2 when the service rejected the
-        /// document and 3 for the listed service-side error codes.
+        /// Returns 0 when every attempt threw or logging a reply threw, 1 on success, 2 when the
+        /// service rejected the document and 3 for the listed service-side error codes.
         /// </summary>
         public int enviarArchivo(XElement xe, string txtRequestor, string txtNIT, string txtUser, string nombreReporte, string formatos, string xmlPath, string pdfPath, string htmlPath) {
 
@@ -95,13 +95,18 @@ namespace eFactura_App {
 
                 try {
 
-                    // Reading TipoActivo, Serie and Folio after the call means a missing
+                    // Reading TipoActivo, Serie and Folio before the call means a missing
                     // Encabezado or AsignacionSolicitada element throws a NullReferenceException
-                    // and the whole request is sent again, up to five times.
-                    transaccion = this.wsProduccion.RequestTransaction(txtRequestor, "CONVERT_NATIVE_XML", "GT", txtNIT, txtRequestor, "GT." + txtNIT + "." + txtUser, xmlConEspacios.ToString(), formatos, "");
+                    // and the request is never sent.
                     TipoActivo = xmlConEspacios.Element( xnsp + "Encabezado" ).Element( xnsp + "TipoActivo" ).Value;
                     Serie = xmlConEspacios.Element( xnsp + "AsignacionSolicitada" ).Element( xnsp + "Serie" ).Value;
                     Folio = xmlConEspacios.Element( xnsp + "AsignacionSolicitada" ).Element( xnsp + "NumeroDocumento" ).Value;
+                    transaccion = this.wsProduccion.RequestTransaction(txtRequestor, "CONVERT_NATIVE_XML", "GT", txtNIT, txtRequestor, "GT." + txtNIT + "." + txtUser, xmlConEspacios.ToString(), formatos, "");
+
+                    // Ends the loop after any reply the service gives, so a document it answered
+                    // is not sent again when logging throws; only exceptions before a reply are
+                    // retried.
+                    count = 5;  
 
                     if ( transaccion.Response.Result == true ) { //Caso. Factura Ok
 
@@ -168,10 +173,6 @@ namespace eFactura_App {
                                 break;
                         }                       
                     }
-
-                    // Ends the loop after any reply the service gives; only thrown exceptions are
-                    // retried.
-                    count = 5;  
 
                 }
                 catch ( Exception exc ) {

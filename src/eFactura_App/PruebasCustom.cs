@@ -81,15 +81,18 @@ namespace eFactura_App
             {
                 try
                 {
-                    // The envelope goes as Data1 and the requested formats as Data2. For NIT
-                    // 1234567 and user ADMIN, the user name sent is GT.1234567.ADMIN.
-                    TT = wsPruebas.RequestTransaction(txtRequestor, "CONVERT_NATIVE_XML", "GT", txtNIT, txtRequestor, "GT." + txtNIT + "." + txtUser, FactDocGT.ToString(), formatos, "");
-                    // These reads come after the call. An envelope missing Encabezado or
-                    // AsignacionSolicitada throws here, and the request is sent again on the next
-                    // pass.
+                    // These reads come before the call. An envelope missing Encabezado or
+                    // AsignacionSolicitada throws here, and the request is never sent.
                     TipoActivo = FactDocGT.Element(xnsp + "Encabezado").Element(xnsp + "TipoActivo").Value;
                     Serie = FactDocGT.Element(xnsp + "AsignacionSolicitada").Element(xnsp + "Serie").Value;
                     Folio = FactDocGT.Element(xnsp + "AsignacionSolicitada").Element(xnsp + "NumeroDocumento").Value;
+                    // The envelope goes as Data1 and the requested formats as Data2. For NIT
+                    // 1234567 and user ADMIN, the user name sent is GT.1234567.ADMIN.
+                    TT = wsPruebas.RequestTransaction(txtRequestor, "CONVERT_NATIVE_XML", "GT", txtNIT, txtRequestor, "GT." + txtNIT + "." + txtUser, FactDocGT.ToString(), formatos, "");
+                    // Any answer from the service, accepted or rejected, ends the loop, so it is
+                    // not sent again when logging throws. Only an exception before the answer
+                    // leads to another attempt, for at most five calls.
+                    i = 5;
                     if (TT.Response.Result)
                     {
                         try
@@ -155,9 +158,6 @@ namespace eFactura_App
                                 break;
                         }
                     }
-                    // Any answer from the service, accepted or rejected, ends the loop. Only a
-                    // thrown exception leads to another attempt, for at most five calls.
-                    i = 5;
                 }
                 catch (Exception ex)
                 {
@@ -169,8 +169,9 @@ namespace eFactura_App
                 }
             } while (i < 5);
 
-            // 0 means every attempt threw, 1 means accepted, 2 means rejected with type, series
-            // and number logged, and 3 means rejected with those logged as N/A.
+            // 0 means every attempt threw or logging the answer threw, 1 means accepted, 2 means
+            // rejected with type, series and number logged, and 3 means rejected with those logged
+            // as N/A.
             return caso;
             #endregion
         }

@@ -93,8 +93,9 @@ namespace eFactura_App
                 {
                     // Only an exception from the call is retried. Any reply from the service,
                     // accepted or rejected, ends the loop because the line setting intentos to 5
-                    // follows it.
+                    // follows it, so a failed log does not send the invoice again.
                     transaccion = wsPruebas.RequestTransaction(txtRequestor, "CONVERT_NATIVE_XML", "GT", txtNIT, txtRequestor, "GT." + txtNIT + "." + txtUser, factura.ToString(),formatos, "");
+                    intentos = 5;
 
                     if (transaccion.Response.Result)
                     {
@@ -173,7 +174,6 @@ namespace eFactura_App
                                 break;
                         }
                     }
-                    intentos = 5;
                 }
                 catch (Exception ex)
                 {
@@ -189,7 +189,7 @@ namespace eFactura_App
             } while (intentos < 5);
             // Returns 1 when the invoice is accepted, 2 for a rejection logged with its series and
             // folio, and 3 for a rejection from the listed code group, logged with "N/A". It stays
-            // 0 when all five attempts threw.
+            // 0 when all five attempts threw or logging the reply threw.
             return retorno;
         }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using eFactura_App.WebServicePruebas;
 using ServicioFactura;
@@ -68,6 +70,45 @@ namespace eFactura_App.Tests
             finally
             {
                 Properties.Settings.Default.Reload();
+            }
+        }
+
+        /// <summary>
+        /// Runs a send with the named URL setting pointing at a listener on port 8091 that answers
+        /// each request with an empty page, and returns how many requests reached it.
+        /// </summary>
+        static int Peticiones(string url, Func<int> envio)
+        {
+            int peticiones = 0;
+            HttpListener escucha = new HttpListener();
+            escucha.Prefixes.Add("http://localhost:8091/");
+            escucha.Start();
+            Task.Run(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext contexto = escucha.GetContext();
+                        peticiones++;
+                        contexto.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // detenido
+                }
+            });
+            Properties.Settings.Default[url] = "http://localhost:8091/FactWSFront.asmx";
+            try
+            {
+                envio();
+                return peticiones;
+            }
+            finally
+            {
+                Properties.Settings.Default.Reload();
+                escucha.Close();
             }
         }
 
@@ -141,6 +182,29 @@ namespace eFactura_App.Tests
             Assert.Equal(1, log.Rows.Count);
             Assert.Equal("N/A", log.Rows[0]["Serie"]);
             Assert.NotEqual("", log.Rows[0]["Descripcion"]);
+        }
+
+        [Fact]
+        public void UnaFacturaSinEncabezadoNoSeEnvia()
+        {
+            XElement factura = new XElement("Factura", new XElement("AsignacionSolicitada", new XElement("Serie", "SE"), new XElement("NumeroDocumento", "1")));
+
+            Assert.Equal(0, Peticiones("eFactura_App_WebServicePruebas_FactWSFront", () => new PruebasCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
+            Assert.Equal(0, Peticiones("eFactura_App_WebServiceProduccion_FactWSFront", () => new ProduccionCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
+            Assert.Equal("N/A", UltimoLog()["Serie"]);
+        }
+
+        [Fact]
+        public void UnaFacturaAceptadaNoSeReenviaSiFallaElLog()
+        {
+            BaseDatos.Tabla("CREATE TRIGGER SinExitos BEFORE INSERT ON Log WHEN NEW.SeEnvio = 'T' BEGIN SELECT RAISE(ABORT, 'disco lleno'); END");
+            XElement documento = new XElement(gt + "FactDocGT", new XElement(gt + "Version", 2), Factura("LM", "1").Elements());
+            new PruebasCustom().SetDefaultNamespace(documento, gt);
+
+            Assert.Equal(0, new PruebasCustom().enviarArchivo(Factura("LC", "1"), "REQ", "1234567", "ADMIN", "lc.xml", "", "", "", ""));
+            Assert.Equal(0, new ProduccionCustom().enviarArchivo(Factura("LP", "1"), "REQ", "1234567", "ADMIN", "lp.xml", "", "", "", ""));
+            Assert.Equal(0, new PruebasMySuite().enviarArchivo(documento, "REQ", "1234567", "ADMIN", "lm.xml", "", "", "", ""));
+            Assert.Equal(0, BaseDatos.Tabla("SELECT * FROM Log").Rows.Count);
         }
 
         [Fact]
