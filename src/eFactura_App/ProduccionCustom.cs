@@ -217,9 +217,10 @@ namespace eFactura_App {
         private void savePDF( string path, string NIT, string tipoActivo, string Serie, string Folio, string file ) {
 
             // FileMode.Create truncates an existing PDF of the same name; the Base64 text is
-            // decoded twice, once for the bytes and once for the length.
+            // decoded first, so text that is not Base64 leaves no file open.
+            byte[] bytes = Base64String_ByteArray( file );
             FileStream stream = new FileStream( path + "/" + NIT + "_" + tipoActivo + "_" + Serie + "_" + Folio + ".pdf", FileMode.Create );
-            stream.Write( Base64String_ByteArray( file ), 0, Base64String_ByteArray( file ).Length );
+            stream.Write( bytes, 0, bytes.Length );
             stream.Close();
             stream.Dispose();
 

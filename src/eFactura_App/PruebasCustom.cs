@@ -216,11 +216,13 @@ namespace eFactura_App
         /// </summary>
         private void savePDF(string path, string NIT, string tipoActivo, string Serie, string Folio, string file)
         {
+            // Convertir el Stream en Bytes antes de abrir el archivo
+            byte[] bytes = Base64String_ByteArray(file);
+
             // Crear el archivo para guardar el stream
             FileStream fs = new FileStream(path + "/" + NIT + "_" + tipoActivo + "_" + Serie + "_" + Folio + ".pdf", FileMode.Create);
 
-            // Convertir el Stream en Bytes           
-            fs.Write(Base64String_ByteArray(file), 0, Base64String_ByteArray(file).Length);
+            fs.Write(bytes, 0, bytes.Length);
             fs.Close();
             fs.Dispose();
         }

@@ -209,9 +209,10 @@ namespace eFactura_App
         private void savePDF(String path, String NIT, String tipoActivo, String Serie, String Folio, String file)
         {
             // FileMode.Create replaces an existing PDF with the same name. Invalid Base64 throws
-            // here and the error is reported through armadoArchivos.
+            // before the file is opened and the error is reported through armadoArchivos.
+            byte[] bytes = Base64String_ByteArray(file);
             FileStream Stream = new FileStream(path + "/"+NIT+"_"+tipoActivo+"_"+Serie+"_"+Folio+".pdf", FileMode.Create);
-            Stream.Write(Base64String_ByteArray(file), 0, Base64String_ByteArray(file).Length);
+            Stream.Write(bytes, 0, bytes.Length);
             Stream.Close();
             Stream.Dispose();
         }
