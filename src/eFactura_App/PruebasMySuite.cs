@@ -79,11 +79,6 @@ namespace eFactura_App
             String Folio="";
             String armadoArchivos="";
 
-            // These lookups run before the try block. A missing element throws out of the method
-            // and is neither logged nor retried.
-            TipoActivo = factura.Element(xnsp + "Encabezado").Element(xnsp + "TipoActivo").Value;
-            Serie = factura.Element(xnsp + "AsignacionSolicitada").Element(xnsp + "Serie").Value;
-            Folio = factura.Element(xnsp + "AsignacionSolicitada").Element(xnsp + "NumeroDocumento").Value;
             int intentos = 0;
             int retorno = 0;
 
@@ -91,7 +86,12 @@ namespace eFactura_App
             {
                 try
                 {
-                    // Only an exception from the call is retried. Any reply from the service,
+                    // These lookups run before the call. A missing element throws here, so the
+                    // invoice is never sent and the failure is logged like one from the call.
+                    TipoActivo = factura.Element(xnsp + "Encabezado").Element(xnsp + "TipoActivo").Value;
+                    Serie = factura.Element(xnsp + "AsignacionSolicitada").Element(xnsp + "Serie").Value;
+                    Folio = factura.Element(xnsp + "AsignacionSolicitada").Element(xnsp + "NumeroDocumento").Value;
+                    // Only an exception before a reply is retried. Any reply from the service,
                     // accepted or rejected, ends the loop because the line setting intentos to 5
                     // follows it, so a failed log does not send the invoice again.
                     transaccion = wsPruebas.RequestTransaction(txtRequestor, "CONVERT_NATIVE_XML", "GT", txtNIT, txtRequestor, "GT." + txtNIT + "." + txtUser, factura.ToString(),formatos, "");

@@ -191,6 +191,8 @@ namespace eFactura_App.Tests
 
             Assert.Equal(0, Peticiones("eFactura_App_WebServicePruebas_FactWSFront", () => new PruebasCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
             Assert.Equal(0, Peticiones("eFactura_App_WebServiceProduccion_FactWSFront", () => new ProduccionCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
+            new PruebasCustom().SetDefaultNamespace(factura, gt);
+            Assert.Equal(0, Peticiones("eFactura_App_WebServicePruebas_FactWSFront", () => new PruebasMySuite().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
             Assert.Equal("N/A", UltimoLog()["Serie"]);
         }
 
