@@ -56,13 +56,16 @@ namespace eFactura_App.Tests
             return Directory.CreateDirectory(Path.Combine(carpeta, nombre)).FullName;
         }
 
+        const string urlPruebas = "eFactura_App_WebServicePruebas_FactWSFront";
+
         /// <summary>
-        /// Runs a send with the test service's URL setting pointing at a port where nothing listens;
-        /// the sender must be created inside, since its proxy reads the setting when made.
+        /// Runs a send with the named URL setting pointing at port 8091, where nothing listens unless
+        /// Peticiones listens there; the sender must be created inside, since its proxy reads the
+        /// setting when made.
         /// </summary>
-        static int SinServicioDePruebas(Func<int> envio)
+        static int EnPuerto8091(string url, Func<int> envio)
         {
-            Properties.Settings.Default["eFactura_App_WebServicePruebas_FactWSFront"] = "http://localhost:8091/pruebas/FactWSFront.asmx";
+            Properties.Settings.Default[url] = "http://localhost:8091/FactWSFront.asmx";
             try
             {
                 return envio();
@@ -99,15 +102,13 @@ namespace eFactura_App.Tests
                     // detenido
                 }
             });
-            Properties.Settings.Default[url] = "http://localhost:8091/FactWSFront.asmx";
             try
             {
-                envio();
+                EnPuerto8091(url, envio);
                 return peticiones;
             }
             finally
             {
-                Properties.Settings.Default.Reload();
                 escucha.Close();
             }
         }
@@ -139,7 +140,7 @@ namespace eFactura_App.Tests
         [Fact]
         public void ProduccionCustomEnviaSinCopiasPorSuPropiaUrl()
         {
-            int resultado = SinServicioDePruebas(() => new ProduccionCustom().enviarArchivo(Factura("PR", "1"), "REQ", "1234567", "ADMIN", "pr.xml", "", "", "", ""));
+            int resultado = EnPuerto8091(urlPruebas, () => new ProduccionCustom().enviarArchivo(Factura("PR", "1"), "REQ", "1234567", "ADMIN", "pr.xml", "", "", "", ""));
 
             Assert.Equal(1, resultado);
             DataRow log = UltimoLog();
@@ -177,7 +178,7 @@ namespace eFactura_App.Tests
         [Fact]
         public void SinServicioIntentaCincoVecesYRegistraUnaFila()
         {
-            Assert.Equal(0, SinServicioDePruebas(() => new PruebasCustom().enviarArchivo(Factura("SS", "1"), "REQ", "1234567", "ADMIN", "ss.xml", "", "", "", "")));
+            Assert.Equal(0, EnPuerto8091(urlPruebas, () => new PruebasCustom().enviarArchivo(Factura("SS", "1"), "REQ", "1234567", "ADMIN", "ss.xml", "", "", "", "")));
             DataTable log = BaseDatos.Tabla("SELECT * FROM Log");
             Assert.Equal(1, log.Rows.Count);
             Assert.Equal("N/A", log.Rows[0]["Serie"]);
@@ -189,10 +190,10 @@ namespace eFactura_App.Tests
         {
             XElement factura = new XElement("Factura", new XElement("AsignacionSolicitada", new XElement("Serie", "SE"), new XElement("NumeroDocumento", "1")));
 
-            Assert.Equal(0, Peticiones("eFactura_App_WebServicePruebas_FactWSFront", () => new PruebasCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
+            Assert.Equal(0, Peticiones(urlPruebas, () => new PruebasCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
             Assert.Equal(0, Peticiones("eFactura_App_WebServiceProduccion_FactWSFront", () => new ProduccionCustom().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
             new PruebasCustom().SetDefaultNamespace(factura, gt);
-            Assert.Equal(0, Peticiones("eFactura_App_WebServicePruebas_FactWSFront", () => new PruebasMySuite().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
+            Assert.Equal(0, Peticiones(urlPruebas, () => new PruebasMySuite().enviarArchivo(factura, "REQ", "1234567", "ADMIN", "se.xml", "", "", "", "")));
             Assert.Equal("N/A", UltimoLog()["Serie"]);
         }
 
