@@ -27,15 +27,15 @@ public class clsConexion
     /// </summary>
     public bool InsertarTotales(string tabla, string valores, params clsParametros[] Parametros)
     {
-        bool l = false;
+        bool abrioConexion = false;
         try
         {
             SqlCeCommand Comando = Conexion.CreateCommand();
-            // l records that this call opened the connection and is the one that must close it in
-            // finally.
+            // abrioConexion records that this call opened the connection and is the one that must
+            // close it in finally.
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
@@ -56,7 +56,7 @@ public class clsConexion
 
             // The stored Transaxion is attached only when the connection was already open on
             // entry.
-            if (!l)
+            if (!abrioConexion)
                 Comando.Transaction = Transaxion;
 
             // The table and value list are joined into the SQL text, so they must come from the
@@ -72,7 +72,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
         return true;
@@ -80,13 +80,13 @@ public class clsConexion
 
     public bool InsertarLog(string tabla, string valores, params clsParametros[] Parametros)
     {
-        bool l = false;
+        bool abrioConexion = false;
         try
         {
             SqlCeCommand Comando = Conexion.CreateCommand();
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
@@ -103,7 +103,7 @@ public class clsConexion
                 }
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Comando.Transaction = Transaxion;
 
             Comando.CommandText = "INSERT INTO " + tabla + " VALUES (" + valores + ")";
@@ -115,7 +115,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
         return true;
@@ -123,13 +123,13 @@ public class clsConexion
 
     public bool InsertarUser(string tabla, string valores, params clsParametros[] Parametros)
     {
-        bool l = false;
+        bool abrioConexion = false;
         try
         {
             SqlCeCommand Comando = Conexion.CreateCommand();
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
@@ -146,7 +146,7 @@ public class clsConexion
                 }
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Comando.Transaction = Transaxion;
 
             Comando.CommandText = "INSERT INTO " + tabla + " VALUES (" + valores + ")";
@@ -158,7 +158,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
         return true;
@@ -167,7 +167,7 @@ public class clsConexion
     public int profileExists(string profileName)
     {
         string comando = "SELECT COUNT(*) FROM Users WHERE ProfileName = @profileName";
-        bool l = false;
+        bool abrioConexion = false;
 
         int result;
 
@@ -180,11 +180,11 @@ public class clsConexion
 
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = command.Transaction;
 
             // The cast to int relies on COUNT(*) coming back as an Int32 from SQL Server Compact.
@@ -196,7 +196,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
 
@@ -206,7 +206,7 @@ public class clsConexion
     public int existsPrincipal()
     {
         string comando = "SELECT COUNT(*) FROM Users WHERE Predeterminado = 'Si'";
-        bool l = false;
+        bool abrioConexion = false;
 
         int result;
 
@@ -216,11 +216,11 @@ public class clsConexion
 
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = command.Transaction;
 
             result = (int)command.ExecuteScalar();
@@ -231,7 +231,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
 
@@ -248,7 +248,7 @@ public class clsConexion
                                 " AND Procesos = @Procesos AND Type = @Type AND FolderPath = @FolderPath" +
                                 "  AND Auto = @Auto AND Hora = @Hora AND Minuto = @Minuto" +
                                 " AND Segundo = @Segundo";
-        bool l = false;
+        bool abrioConexion = false;
 
         int result;
 
@@ -271,11 +271,11 @@ public class clsConexion
 
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = command.Transaction;
 
             result = (int)command.ExecuteScalar();
@@ -286,7 +286,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
 
@@ -296,7 +296,7 @@ public class clsConexion
     public int countUsers()
     {
         string comando = "SELECT COUNT(*) FROM Users";
-        bool l = false;
+        bool abrioConexion = false;
 
         int result;
 
@@ -306,11 +306,11 @@ public class clsConexion
 
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = command.Transaction;
 
             result = (int)command.ExecuteScalar();
@@ -321,7 +321,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
 
@@ -332,7 +332,7 @@ public class clsConexion
     {
         // The result is a DataSet with one table and one column listing every profile name.
         string comando = "SELECT profileName FROM Users";
-        bool l = false;
+        bool abrioConexion = false;
         DataSet result = new DataSet();
         try
         {
@@ -340,11 +340,11 @@ public class clsConexion
             
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = Comando.Transaction;
 
             SqlCeDataReader dr = Comando.ExecuteReader();
@@ -362,7 +362,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
         return result;
@@ -377,7 +377,7 @@ public class clsConexion
                             "NIT, UserName as Usuario, Requestor, Servidor, Procesos as \"Procesos Simultaneos\", Type as \"Modelo Facturacion\", FolderPath as \"Ruta Archivos\", DestPath as \"Destino Archivos\", Files as \"Guarda Archivos\", xmlPath as \"Ruta Archivos XML\", pdfPath as \"Ruta Archivos PDF\", htmlPath as \"Ruta Archivos HTML\", Auto, Hora, Minuto, Segundo, Predeterminado "+
                             "FROM Users WHERE profileName = @perfil ";
         
-        bool l = false;
+        bool abrioConexion = false;
         
         try
         {
@@ -385,11 +385,11 @@ public class clsConexion
             Comando.Parameters.AddWithValue("@perfil", perfil ?? "");
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = Comando.Transaction;
 
             SqlCeDataReader dr = Comando.ExecuteReader();
@@ -407,7 +407,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
 
@@ -420,17 +420,17 @@ public class clsConexion
 
         string comando = "SELECT ProfileName FROM Users WHERE Predeterminado = 'Si' ";
 
-        bool l = false;
+        bool abrioConexion = false;
         try
         {
             SqlCeCommand Comando = new SqlCeCommand(comando, Conexion);
             if (Conexion.State == ConnectionState.Closed)
             {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if (!l)
+            if (!abrioConexion)
                 Transaxion = Comando.Transaction;
 
             // ExecuteScalar gives null when no profile is marked Si, and the cast then returns
@@ -443,7 +443,7 @@ public class clsConexion
         }
         finally
         {
-            if (l)
+            if (abrioConexion)
                 Conexion.Close();
         }
         return result;
@@ -455,16 +455,16 @@ public class clsConexion
         // condition.
         string comando = "DELETE FROM " + table;
 
-        bool l = false;
+        bool abrioConexion = false;
         try
         {
             SqlCeCommand Comando = new SqlCeCommand( comando , Conexion );
             if ( Conexion.State == ConnectionState.Closed ) {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if ( !l )
+            if ( !abrioConexion )
                 Transaxion = Comando.Transaction;
 
             Comando.ExecuteNonQuery();
@@ -473,7 +473,7 @@ public class clsConexion
             throw new Exception( ex.Message );
         }
         finally {
-            if ( l )
+            if ( abrioConexion )
                 Conexion.Close();
         }
 
@@ -482,16 +482,16 @@ public class clsConexion
     public void deleteUser( string profileName ) {
         string comando = "DELETE FROM Users WHERE  ProfileName = @profileName";
 
-        bool l = false;
+        bool abrioConexion = false;
         try {
             SqlCeCommand Comando = new SqlCeCommand( comando , Conexion );
             Comando.Parameters.AddWithValue( "@profileName" , profileName ?? "" );
             if ( Conexion.State == ConnectionState.Closed ) {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if ( !l )
+            if ( !abrioConexion )
                 Transaxion = Comando.Transaction;
 
             Comando.ExecuteNonQuery();
@@ -500,7 +500,7 @@ public class clsConexion
             throw new Exception( ex.Message );
         }
         finally {
-            if ( l )
+            if ( abrioConexion )
                 Conexion.Close();
         }
 
@@ -515,17 +515,17 @@ public class clsConexion
         
         string comando2 = "UPDATE Users SET Predeterminado = 'Si' WHERE  ProfileName = @newPrincipal" ;
 
-        bool l = false;
+        bool abrioConexion = false;
         try {
             SqlCeCommand Comando = new SqlCeCommand( comando , Conexion );
             SqlCeCommand Comando2 = new SqlCeCommand( comando2 , Conexion );
             Comando2.Parameters.AddWithValue( "@newPrincipal" , newPrincipal ?? "" );
             if ( Conexion.State == ConnectionState.Closed ) {
-                l = true;
+                abrioConexion = true;
                 Conexion.Open();
             }
 
-            if ( !l ) {
+            if ( !abrioConexion ) {
                 // The second assignment overwrites the first, so Transaxion ends up with the
                 // transaction of Comando2.
                 Transaxion = Comando.Transaction;
@@ -539,7 +539,7 @@ public class clsConexion
             throw new Exception( ex.Message );
         }
         finally {
-            if ( l )
+            if ( abrioConexion )
                 Conexion.Close();
         }
 
