@@ -76,7 +76,7 @@ namespace eFactura_App
             string TipoActivo = "";
             string Serie = "";
             string Folio = "";
-            string temporalArchivo = "";
+            string armadoArchivos = "";
             do
             {
                 try
@@ -111,26 +111,26 @@ namespace eFactura_App
                                 {
                                     savePDF(pdfPath, txtNIT, TipoActivo, Serie, Folio, TT.ResponseData.ResponseData3);
                                 }
-                                temporalArchivo = "Todo Bien";
+                                armadoArchivos = "Todo Bien";
                             }
                             else
-                                temporalArchivo = "No se eligio guardar copias";
+                                armadoArchivos = "No se eligio guardar copias";
                         }
                         catch (Exception ex)
                         {
-                            temporalArchivo = "Error: " + ex.Message;
+                            armadoArchivos = "Error: " + ex.Message;
                         }
                         finally
                         {
                             // This runs in finally so the success row is written even when saving
-                            // a copy threw. In that case temporalArchivo carries the error text.
-                            Log(nombreReporte, TipoActivo, Serie, Folio, "Factura procesada con exito", "T", TT.Response.Identifier.DocumentGUID, "Pruebas", temporalArchivo);
+                            // a copy threw. In that case armadoArchivos carries the error text.
+                            Log(nombreReporte, TipoActivo, Serie, Folio, "Factura procesada con exito", "T", TT.Response.Identifier.DocumentGUID, "Pruebas", armadoArchivos);
                         }
                         caso = 1;
                     }
                     else
                     {
-                        temporalArchivo = "N/A";
+                        armadoArchivos = "N/A";
                         // These codes are logged without type, series and number, and the method
                         // returns 3. Any other code logs them and returns 2.
                         switch (TT.Response.Code)
@@ -149,11 +149,11 @@ namespace eFactura_App
                             case 3018:
                             case 3019:
                             case 3020:
-                                Log(nombreReporte, "N/A", "N/A", "N/A", TT.Response.Description + Environment.NewLine + TT.Response.Data, "F", "N/A", "Pruebas", temporalArchivo);
+                                Log(nombreReporte, "N/A", "N/A", "N/A", TT.Response.Description + Environment.NewLine + TT.Response.Data, "F", "N/A", "Pruebas", armadoArchivos);
                                 caso = 3;
                                 break;
                             default:
-                                Log(nombreReporte, TipoActivo, Serie, Folio, TT.Response.Description + Environment.NewLine + TT.Response.Data, "F", "N/A", "Pruebas", temporalArchivo);
+                                Log(nombreReporte, TipoActivo, Serie, Folio, TT.Response.Description + Environment.NewLine + TT.Response.Data, "F", "N/A", "Pruebas", armadoArchivos);
                                 caso = 2;
                                 break;
                         }
