@@ -199,10 +199,10 @@ namespace eFactura_App
             // and 45 gives "C:/out/123_FACT_A_45.xml". CreateText overwrites an existing file with
             // the same name.
             FileInfo FileXML = new FileInfo(path + "/"+NIT+"_"+tipoActivo+"_"+Serie+"_"+Folio+".xml");
-            StreamWriter writer2 = FileXML.CreateText();
-            writer2.Write(Base64String_String(file));
-            writer2.Close();
-            writer2.Dispose();
+            StreamWriter writer = FileXML.CreateText();
+            writer.Write(Base64String_String(file));
+            writer.Close();
+            writer.Dispose();
             
         }
 
@@ -219,11 +219,11 @@ namespace eFactura_App
 
         private void saveHTML(String path, String NIT, String tipoActivo, String Serie, String Folio, String file)
         {
-            FileInfo FileXML = new FileInfo(path + "/" + NIT + "_" + tipoActivo + "_" + Serie + "_" + Folio + ".html");
-            StreamWriter writer2 = FileXML.CreateText();
-            writer2.Write(Base64String_String(file));
-            writer2.Close();
-            writer2.Dispose();
+            FileInfo FileHTML = new FileInfo(path + "/" + NIT + "_" + tipoActivo + "_" + Serie + "_" + Folio + ".html");
+            StreamWriter writer = FileHTML.CreateText();
+            writer.Write(Base64String_String(file));
+            writer.Close();
+            writer.Dispose();
         }
         #endregion
 
